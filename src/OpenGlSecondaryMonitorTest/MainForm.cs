@@ -108,7 +108,7 @@ namespace OpenGlSecondaryMonitorTest {
                     mConfig.WindowMaximized = mPrevWindowState == FormWindowState.Maximized;
                     break;
                 default:
-            break;
+                    break;
             }
 
         }

@@ -24,7 +24,7 @@ namespace OpenGlSecondaryMonitorTest
                     Config config = (Config)xmlSerializer.Deserialize(fileStream);
                     foreach (PropertyInfo pi in GetType().GetProperties())
                     {
-                        if (pi.CanWrite && pi.GetCustomAttributes(typeof(XmlIgnoreAttribute), false).GetLength(0) == 0)
+                        if (pi.CanWrite && pi.GetCustomAttributes(typeof(XmlIgnoreAttribute), false).Length == 0)
                             pi.SetValue(this, pi.GetValue(config, null), null);
                     }
                 }
